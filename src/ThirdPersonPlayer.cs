@@ -1,0 +1,9 @@
+using Unity.Entities;
+
+public struct ThirdPersonPlayer : IComponentData
+{
+}
+
+public struct ThirdPersonPlayerInputs : IComponentData
+{
+}
