@@ -72,7 +72,7 @@ public static class Program
                 }
                 for (int frame = 1; frame < MathF.Round(seconds / FrameLength); frame++)
                 {
-                    Engine.Frame(FrameLength);
+                    RunFrame();
                 }
                 break;
             default:
