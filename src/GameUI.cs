@@ -58,15 +58,15 @@ public class GameUI : MonoBehaviour
 
         if (Input.GetKeyDown(pauseKey))
         {
-            // Pausing opens only when neither menu is shown. Otherwise the key closes the pause
-            // menu and resumes time.
+            // Pausing opens only when neither menu is shown. While paused, the key closes the pause
+            // menu and resumes time; over the win menu it does nothing.
             if (!pauseMenu.activeInHierarchy && !winMenu.activeInHierarchy)
             {
                 Time.timeScale = 0;
                 pauseMenu.SetActive(true);
                 SetCursorState(false);
             }
-            else
+            else if (pauseMenu.activeInHierarchy)
             {
                 pauseMenu.SetActive(false);
                 Time.timeScale = 1;

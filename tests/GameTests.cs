@@ -77,7 +77,7 @@ public class GameTests
         Assert.Contains("menus: none | time 1 | cursor Locked", Run("press Escape"));
         Assert.Contains("menus: none | time 1 | cursor None", Run("press Escape", "click Close"));
         Assert.StartsWith("MainMenu | menus: none | time 1", Run("press Escape", "click Menu"));
-        Assert.Contains("menus: WinMenu | time 1", Run("click Play", "enter Treasure", "press Escape"));
+        Assert.Contains("menus: WinMenu | time 1 | cursor None", Run("click Play", "enter Treasure", "press Escape"));
     }
 
     [Fact]
