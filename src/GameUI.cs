@@ -21,9 +21,9 @@ public class GameUI : MonoBehaviour
     /// Static so pickups can add to them without a reference. They survive scene reloads and are
     /// therefore zeroed in Start.
     /// </summary>
-    public static System.Int32 AppleCount;
-    public static System.Int32 CrystalCount;
-    public static System.Int32 PearCount;
+    public static int AppleCount;
+    public static int CrystalCount;
+    public static int PearCount;
 
     private StarterAssetsInputs inputs;
     [SerializeField] private GameObject player;
